@@ -175,6 +175,7 @@ public class system : MonoBehaviour
                 gaming = true;
                 scol = 0;
                 time = 0;
+                timenow = 0;
                 js1 = 0;
                 js2 = 0;
                 js3 = 0;

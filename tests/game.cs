@@ -116,6 +116,7 @@ public class game
         example.play("R");
         example.play("-");
         Assert.Equal(("0", "5", false), (sys.s.text, sys.l.text, sys.overtab.activeSelf));
+        Assert.InRange(sys.timenow, 0f, 0.05f);
         example.play("Escape");
         Assert.True(Application.quit);
     }
