@@ -18,7 +18,7 @@ public class game
         sys = example.lay();
     }
 
-    GameObject fall(GameObject prefab, int form, float x)
+    void fall(GameObject prefab, int form, float x)
     {
         var go = Object.Instantiate(prefab);
         go.GetComponent<drop>().form = form;
@@ -26,7 +26,6 @@ public class game
         go.GetComponent<Rigidbody>().velocity = new Vector3(0, -3);
         example.play("- 60");
         Assert.DoesNotContain(go, scene.objects);
-        return go;
     }
 
     [Fact]
