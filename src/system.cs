@@ -94,7 +94,7 @@ public class system : MonoBehaviour
             }
 
             //第一种难度判定
-            if(time>=gap)
+            if(level<=2 && time>=gap)
             {
                 time = 0;
                 level++;

@@ -77,13 +77,13 @@ public class game
         example.play("R");
         system.life = 99;
         example.play("- 5");
-        foreach (var (level, share) in new[] { (1, 0.7f), (2, 0.5f), (3, 0.4f) })
+        foreach (var (level, share, frames) in new[] { (1, 0.7f, 600), (2, 0.5f, 600), (3, 0.4f, 600), (3, 0.4f, 600), (4, 0.32f, 300) })
         {
-            example.play("- 600");
+            example.play($"- {frames}");
             Assert.Equal(level, sys.level);
             Assert.Equal(share, sys.cd11 / sys.cd1, 3);
         }
-        Assert.StartsWith("30.0", sys.t.text);
+        Assert.StartsWith("45.0", sys.t.text);
         Assert.Contains($"lives {system.life} score {system.scol} best 0 | playing", example.screen());
     }
 
