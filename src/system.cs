@@ -36,10 +36,10 @@ public class system : MonoBehaviour
     public float gap;   //等级切换间隔
     public float gap2;
 
-    float z;  //生成位置
-    float zz;
-    float zy;
-    float zzz;
+    float left;  //生成位置
+    float right;
+    float top;
+    float depth;
 
 
     public int level;
@@ -58,10 +58,10 @@ public class system : MonoBehaviour
 
     private void Awake()
     {
-        z = z1.transform.position.x;
-        zz = z2.transform.position.x;
-        zy = z1.transform.position.y;
-        zzz = z1.transform.position.z;
+        left = z1.transform.position.x;
+        right = z2.transform.position.x;
+        top = z1.transform.position.y;
+        depth = z1.transform.position.z;
         // Returns 0 on first run when no "best" key has been saved.
         bestscol = PlayerPrefs.GetInt("best");  //读取分数
         b.text = bestscol.ToString();
@@ -187,7 +187,7 @@ public class system : MonoBehaviour
     void appear(GameObject t)
     {
         GameObject go = Instantiate(t);
-        go.transform.position = new Vector3(Random.Range(z, zz), zy, zzz);
+        go.transform.position = new Vector3(Random.Range(left, right), top, depth);
         // The spawned prefab must carry a Rigidbody. Fall speed is dropspeed plus or minus up to
         // speedchange, so dropspeed should be negative for items to fall.
         go.GetComponent<Rigidbody>().velocity = new Vector3(0, dropspeed + Random.Range(-speedchange,speedchange), 0);
