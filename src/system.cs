@@ -4,13 +4,13 @@ using TMPro;
 public class system : MonoBehaviour
 {
     //记录玩家得分
-    public static int scol;
+    public static int score;
     /// <summary>
     /// Statics let drop call gain, lose and getlife without a reference, and they keep their values
     /// across scene reloads.
     /// </summary>
     public static int life=5;
-    public static int bestscol;
+    public static int bestscore;
     public TMP_Text s;
     public TMP_Text g;
     public TMP_Text l;
@@ -63,8 +63,8 @@ public class system : MonoBehaviour
         top = z1.transform.position.y;
         depth = z1.transform.position.z;
         // Returns 0 on first run when no "best" key has been saved.
-        bestscol = PlayerPrefs.GetInt("best");  //读取分数
-        b.text = bestscol.ToString();
+        bestscore = PlayerPrefs.GetInt("best");  //读取分数
+        b.text = bestscore.ToString();
     }
 
     // Update is called once per frame
@@ -79,7 +79,7 @@ public class system : MonoBehaviour
             timenow += Time.deltaTime;
             t.text = string.Format("{0:N2}",timenow);
             l.text = life.ToString();
-            s.text = scol.ToString();
+            s.text = score.ToString();
             // Hides the game-over panel every frame while a round is running.
             overtab.SetActive(false);
             time += Time.deltaTime;
@@ -167,13 +167,13 @@ public class system : MonoBehaviour
         else
         {
             overtab.SetActive(true);
-            g.text = scol.ToString();
+            g.text = score.ToString();
             if (Input.GetKey(KeyCode.R))
             {
                 // level is cleared in gameover, not here, so a round always restarts from the base
                 // intervals.
                 gaming = true;
-                scol = 0;
+                score = 0;
                 time = 0;
                 timenow = 0;
                 js1 = 0;
@@ -199,12 +199,12 @@ public class system : MonoBehaviour
         gaming = false;
         level = 0;
         time = 0;
-        if(scol>bestscol)
+        if(score>bestscore)
         {
-            bestscol = scol;
-            b.text = bestscol.ToString();
+            bestscore = score;
+            b.text = bestscore.ToString();
             // Saved straight away so the best score survives a quit.
-            PlayerPrefs.SetInt("best",bestscol);
+            PlayerPrefs.SetInt("best",bestscore);
             PlayerPrefs.Save();
         }
     }
@@ -224,11 +224,11 @@ public class system : MonoBehaviour
     public static void getlife(int t)
     {
         // Extra lives also add their gain to the score.
-        scol += t;
+        score += t;
         life++;
     }
     public static void gain(int t)
     {
-        scol += t;
+        score += t;
     }
 }

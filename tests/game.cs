@@ -13,7 +13,7 @@ public class game
     {
         PlayerPrefs.path = Path.GetTempFileName();
         Application.quit = false;
-        system.scol = 0;
+        system.score = 0;
         system.life = 5;
         sys = example.lay();
     }
@@ -32,14 +32,14 @@ public class game
     public void catching()
     {
         fall(sys.g1, 1, 0);
-        Assert.Equal((10, 5), (system.scol, system.life));
+        Assert.Equal((10, 5), (system.score, system.life));
         fall(sys.g2, 2, 0);
-        Assert.Equal((10, 4), (system.scol, system.life));
+        Assert.Equal((10, 4), (system.score, system.life));
         fall(sys.g3, 3, 0);
-        Assert.Equal((15, 5), (system.scol, system.life));
+        Assert.Equal((15, 5), (system.score, system.life));
         fall(sys.g1, 0, 0);
         fall(sys.g1, 1, 7);
-        Assert.Equal((15, 5), (system.scol, system.life));
+        Assert.Equal((15, 5), (system.score, system.life));
     }
 
     [Fact]
@@ -84,7 +84,7 @@ public class game
             Assert.Equal(share, sys.cd11 / sys.cd1, 3);
         }
         Assert.StartsWith("45.0", sys.t.text);
-        Assert.Contains($"lives {system.life} score {system.scol} best 0 | playing", example.screen());
+        Assert.Contains($"lives {system.life} score {system.score} best 0 | playing", example.screen());
     }
 
     [Fact]
