@@ -12,8 +12,8 @@ public class move : MonoBehaviour
     public float sx;
     public float sy;
     public float sz;
-    Vector3 a1;
-    Vector3 d2;
+    Vector3 faceleft;
+    Vector3 faceright;
     // Start is called before the first frame update
     void Start()
     {
@@ -26,8 +26,8 @@ public class move : MonoBehaviour
         sx = transform.localScale.x;
         // Flipping the x scale mirrors the player to face the direction of travel, so sx should be
         // positive.
-        a1 = new Vector3(-sx, transform.localScale.y, transform.localScale.z);
-        d2 = new Vector3(sx, transform.localScale.y, transform.localScale.z);
+        faceleft = new Vector3(-sx, transform.localScale.y, transform.localScale.z);
+        faceright = new Vector3(sx, transform.localScale.y, transform.localScale.z);
     }
 
     // Update is called once per frame
@@ -35,7 +35,7 @@ public class move : MonoBehaviour
     {
         if(Input.GetKey(KeyCode.A))
         {
-            transform.localScale = a1;
+            transform.localScale = faceleft;
             // Holding LeftShift halves the step, e.g. movespeed 10 gives 5 units per second.
             if(Input.GetKey(KeyCode.LeftShift))
             {
@@ -48,7 +48,7 @@ public class move : MonoBehaviour
         }
         if (Input.GetKey(KeyCode.D))
         {
-            transform.localScale = d2;
+            transform.localScale = faceright;
             if (Input.GetKey(KeyCode.LeftShift))
             {
                 gameObject.transform.position += new Vector3(0.5f * movespeed * Time.deltaTime, 0f);
